@@ -211,8 +211,8 @@ namespace Zenrario.AVStreams
             this.InitializeStream(fileName);
 
             uint dwScale = 1;
-            // A fractional rate is stored as rate*1001/1001. For example, 29.97 gives dwRate 29999
-            // (truncated), which comes to about 29.97 frames per second.
+            // A fractional rate is stored as rate*1001/1001. For example, 29.97 gives dwRate 30000
+            // (rounded), which is 30000/1001 frames per second.
             if ( frameRate - (int)frameRate != 0 )
                 dwScale = 1001;
 
@@ -220,7 +220,7 @@ namespace Zenrario.AVStreams
             strhdr.fccType = fccType;
             strhdr.fccHandler = this.fccHandlerYV12;
             strhdr.dwScale = dwScale;
-            strhdr.dwRate = (uint)( frameRate * dwScale );
+            strhdr.dwRate = (uint)Math.Round( frameRate * dwScale );
             strhdr.dwSuggestedBufferSize = this.imageSize;
             strhdr.dwQuality = 10000;
             strhdr.rect_bottom = (uint)height;
@@ -263,7 +263,7 @@ namespace Zenrario.AVStreams
             strhdr.fccType = fccType;
             strhdr.fccHandler = this.fccHandlerRGB;
             strhdr.dwScale = dwScale;
-            strhdr.dwRate = (uint)( frameRate * dwScale );
+            strhdr.dwRate = (uint)Math.Round( frameRate * dwScale );
             strhdr.dwSuggestedBufferSize = this.imageSize;
             strhdr.dwQuality = 10000;
             strhdr.rect_bottom = (uint)height;

@@ -22,7 +22,7 @@ namespace Zenrario.AVStreams
 			}
 		}
 
-		public override void CreateIndex(string FileName, Zenrario.Common.IProcessInformation pi)
+		public override void CreateIndex(string FileName, IProcessInformation pi)
 		{
 			// Indexing runs only once per instance; a second call, even with another file, returns
 			// at once.

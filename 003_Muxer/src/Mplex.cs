@@ -30,6 +30,25 @@ namespace Muxer
         private unsafe Multiplexor* mi_Mux;           /** Multiplexer object */
 
         /**
+         * Multiplex with the option letters in s_Options, each taking the value at the same index
+         * of as_Values. Returns when the multiplexer has ended or was aborted.
+         */
+        public unsafe void Execute(string s_Options, string[] as_Values)
+        {
+            mi_Mux = Module.Multiplexor_New(s_Options, as_Values);
+            try
+            {
+                Module.Multiplexor_Multiplex(mi_Mux, CallbackPrintMessage);
+            }
+            finally
+            {
+                Multiplexor* mux = mi_Mux;
+                mi_Mux = null;
+                Module.Multiplexor_Delete(mux);
+            }
+        }
+
+        /**
          * Abort the multiplexing process as soon as possible.
          */
         public unsafe void AbortMuxing()

@@ -226,14 +226,14 @@ namespace mplexProvider
 				// Any single error message marks the whole run as failed.
 				mb_ErrorOccurred = true;
 				break;
-			case Muxer.Mplex.ePrintType.Warning:
+			case Muxer.Mplex.ePrintType.Warn:
 				richTextBox.SelectionColor = Color.Yellow;
 				s_Message = "WARNING: " + s_Message;
 				break;
-			case Muxer.Mplex.ePrintType.Message:
+			case Muxer.Mplex.ePrintType.Info:
 				richTextBox.SelectionColor = Color.LightGray;
 				break;
-			case Muxer.Mplex.ePrintType.Done:
+			case Muxer.Mplex.ePrintType.Header:
 				richTextBox.SelectionColor = Color.Cyan;
 				break;
 			default:
