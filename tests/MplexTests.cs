@@ -99,15 +99,7 @@ namespace Tests
 		/// </summary>
 		int Mux(string type, string videoFile, string output, Func<bool> abortWhen, out string log)
 		{
-			DataSet data = new DataSet();
-			DataTable info = data.Tables.Add("MuxInfo"), audioTable = data.Tables.Add("Audio");
-			info.Columns.Add("VideoType");
-			info.Columns.Add("Unattended", typeof(bool));
-			info.Columns.Add("VideoFile");
-			info.Columns.Add("OutputMPG");
-			audioTable.Columns.Add("AudioFile");
-			info.Rows.Add(type, true, videoFile, output);
-			audioTable.Rows.Add(audio);
+			DataSet data = ImagoMPGMuxerProviderTests.MuxInfo(type, videoFile, output, audio);
 
 			Connector c = new Connector();
 			int result = 1;

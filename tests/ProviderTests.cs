@@ -83,7 +83,7 @@ namespace Tests
 			});
 		}
 
-		static DataSet MuxInfo(string video, string output, params string[] audio)
+		internal static DataSet MuxInfo(string type, string video, string output, params string[] audio)
 		{
 			DataSet data = new DataSet();
 			DataTable info = data.Tables.Add("MuxInfo");
@@ -91,7 +91,7 @@ namespace Tests
 			info.Columns.Add("Unattended", typeof(bool));
 			info.Columns.Add("VideoFile");
 			info.Columns.Add("OutputMPG");
-			info.Rows.Add("Mpeg2", true, video, output);
+			info.Rows.Add(type, true, video, output);
 			data.Tables.Add("Audio").Columns.Add("AudioFile");
 			foreach (string a in audio)
 				data.Tables["Audio"].Rows.Add(a);
@@ -115,7 +115,7 @@ namespace Tests
 			Store(muxer, 1, true);
 
 			string output = Path.Combine(dir, "clip.vob");
-			Assert.AreEqual(0, new ImagoMPGMuxerProvider.Connector().Mux(MuxInfo(video, output, audio)));
+			Assert.AreEqual(0, new ImagoMPGMuxerProvider.Connector().Mux(MuxInfo("Mpeg2", video, output, audio)));
 			byte[] head = new byte[4];
 			using (FileStream s = File.OpenRead(output))
 				s.Read(head, 0, 4);
@@ -153,7 +153,7 @@ namespace Tests
 			for (int type = 0; type < 3; type++)
 			{
 				Store(recorder, type, false);
-				Assert.AreEqual(0, new ImagoMPGMuxerProvider.Connector().Mux(MuxInfo("/v/clip.m2v", Path.Combine(out_dir, "clip.mpg"), "/a/one.ac3", "/a/two words.mp2")));
+				Assert.AreEqual(0, new ImagoMPGMuxerProvider.Connector().Mux(MuxInfo("Mpeg2", "/v/clip.m2v", Path.Combine(out_dir, "clip.mpg"), "/a/one.ac3", "/a/two words.mp2")));
 				string[] args = File.ReadAllText(recorder + ".args").TrimEnd('\n').Split('\n');
 				Assert.AreEqual(new string[] { "/v/clip.m2v", "/a/one.ac3", "/a/two words.mp2", "-o", types[type], out_dir }, args);
 			}
@@ -163,7 +163,7 @@ namespace Tests
 		public void FailuresGiveMinusOne()
 		{
 			Store(Path.Combine(dir, "missing.exe"), 0, true);
-			Assert.AreEqual(-1, new ImagoMPGMuxerProvider.Connector().Mux(MuxInfo("clip.m2v", Path.Combine(dir, "clip.mpg"))), "missing muxer");
+			Assert.AreEqual(-1, new ImagoMPGMuxerProvider.Connector().Mux(MuxInfo("Mpeg2", "clip.m2v", Path.Combine(dir, "clip.mpg"))), "missing muxer");
 			Assert.AreEqual(-1, new ImagoMPGMuxerProvider.Connector().Mux(new DataSet()), "no MuxInfo");
 		}
 	}
