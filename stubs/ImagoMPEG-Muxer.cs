@@ -1,7 +1,7 @@
 // Stands in for the external ImagoMPEG-Muxer program that ImagoMPGMuxerProvider starts. It takes
 // the same command line, "video" "audio"... -o -mpg|-vob|-vobs "folder", and hands the work on to
 // Debian's mplex: DVD format (-f 8) for vob/vobs, generic MPEG-2 (-f 3, peak rate 20 Mbit/s, 500 KB
-// video buffer) for mpg, written into the folder as <video name>.mpg or .vob; mplex's exit code is its own.
+// video buffer) for mpg, written into the folder as <video name>.<type>; mplex's exit code is its own.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -23,7 +23,7 @@ class ImagoMuxer
 			return Usage();
 		// An empty folder (the provider was given a bare output name) means the video's folder.
 		string folder = args[i + 2] == "" ? Path.GetDirectoryName(Path.GetFullPath(inputs[0])) : args[i + 2];
-		string output = Path.Combine(folder, Path.GetFileNameWithoutExtension(inputs[0]) + (type == "mpg" ? ".mpg" : ".vob"));
+		string output = Path.Combine(folder, Path.GetFileNameWithoutExtension(inputs[0]) + "." + type);
 
 		StringBuilder line = new StringBuilder(type == "mpg" ? "-v 0 -f 3 -r 20000 -b 500" : "-v 0 -f 8");
 		line.AppendFormat(" -o \"{0}\"", output);

@@ -1,5 +1,5 @@
 /* Stands in for the Windows AVIFile library (avifil32.dll), which these machines lack: the eight
- * calls AviWriter makes, with the signatures it marshals (file handle Int32, stream IntPtr).
+ * calls AviWriter makes, with the signatures it marshals (file and stream handles are pointers).
  * Writes a real AVI 1.0 file with one video stream: RIFF 'AVI ', LIST 'hdrl' (avih, LIST 'strl'
  * with strh and strf), LIST 'movi' (one '00db' chunk a frame) and 'idx1'. Only new files, frames
  * appended in order; the header sizes are patched when the file is released. */
@@ -20,7 +20,6 @@
 #define OF_CREATE 0x1000
 #define AVIIF_KEYFRAME 0x10
 #define AVIF_HASINDEX 0x10
-#define MAXFILES 16
 #define MAXSIZE 0x7FFFFFFFu
 
 #pragma pack(push, 1)
@@ -45,7 +44,6 @@ typedef struct AviFile {
 	uint32_t frames, capacity, moviStart, moviSize;
 } AviFile;
 
-static AviFile *files[MAXFILES];
 static int initCount;
 
 static void put16(FILE *f, uint32_t v) { fputc(v & 0xFF, f); fputc((v >> 8) & 0xFF, f); }
@@ -93,42 +91,31 @@ static void writeHeader(AviFile *a)
 	a->moviStart = (uint32_t)ftell(f) - 4;
 }
 
-static AviFile *fileOf(int handle)
-{
-	return handle > 0 && handle <= MAXFILES ? files[handle - 1] : NULL;
-}
-
 void AVIFileInit(void) { initCount++; }
 
 void AVIFileExit(void) { if (initCount > 0) initCount--; }
 
-int AVIFileOpen(int *ppfile, const char *szFile, int uMode, int pclsidHandler)
+int AVIFileOpen(AviFile **ppfile, const char *szFile, int uMode, int pclsidHandler)
 {
-	int i;
+	AviFile *a;
 	if (initCount == 0)
 		return CO_E_NOTINITIALIZED;
 	if (!(uMode & OF_CREATE) || pclsidHandler)
 		return AVIERR_UNSUPPORTED;
-	for (i = 0; i < MAXFILES && files[i]; i++)
-		;
-	if (i == MAXFILES)
+	a = calloc(1, sizeof(AviFile));
+	if (!a)
 		return AVIERR_MEMORY;
-	files[i] = calloc(1, sizeof(AviFile));
-	if (!files[i])
-		return AVIERR_MEMORY;
-	files[i]->f = fopen(szFile, "w+b");
-	if (!files[i]->f) {
-		free(files[i]);
-		files[i] = NULL;
+	a->f = fopen(szFile, "w+b");
+	if (!a->f) {
+		free(a);
 		return AVIERR_FILEOPEN;
 	}
-	*ppfile = i + 1;
+	*ppfile = a;
 	return 0;
 }
 
-int AVIFileCreateStream(int pfile, AviFile **ppavi, const AVISTREAMINFO *psi)
+int AVIFileCreateStream(AviFile *a, AviFile **ppavi, const AVISTREAMINFO *psi)
 {
-	AviFile *a = fileOf(pfile);
 	*ppavi = NULL;
 	if (!a)
 		return AVIERR_BADHANDLE;
@@ -197,9 +184,8 @@ int AVIStreamRelease(AviFile *pavi)
 }
 
 /* Writes idx1 after the frames, then the header again with the final sizes and counts. */
-int AVIFileRelease(int pfile)
+int AVIFileRelease(AviFile *a)
 {
-	AviFile *a = fileOf(pfile);
 	uint32_t i;
 	int err;
 	if (!a)
@@ -216,6 +202,5 @@ int AVIFileRelease(int pfile)
 		err = 1;
 	free(a->index);
 	free(a);
-	files[pfile - 1] = NULL;
 	return err ? AVIERR_FILEWRITE : 0;
 }

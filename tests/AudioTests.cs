@@ -204,6 +204,21 @@ namespace Tests
 			Assert.AreEqual(3, s.SamplesCount);
 		}
 
+		/// <summary>
+		/// MPEG-2 Layer II at 24 kHz, 64 kbit/s: 1152 samples in 384 bytes; a trailing header with
+		/// the free bitrate has no length and is skipped.
+		/// </summary>
+		[Test, Timeout(10000)]
+		public void MpegScanReadsMpeg2LayerTwoAndSkipsHeaderWithoutLength()
+		{
+			byte[] lsf = new byte[384];
+			lsf[0] = 0xff; lsf[1] = 0xf5; lsf[2] = (8 << 4) | (1 << 2);
+			BasicAudioStream s = Index(Write("a.mp2", Concat(Repeat(lsf, 3), Mp2Frame(0, 4))));
+			Assert.AreEqual(3, s.SamplesCount);
+			Assert.AreEqual("MPEG-2 Layer II", s.GetSample(0).Description);
+			Assert.AreEqual(144m, s.Length);
+		}
+
 		[Test]
 		public void IndexesDtsSixteenAndFourteenBitAlike()
 		{
@@ -220,6 +235,10 @@ namespace Tests
 			Assert.AreEqual(2016, s16.GetSample(2).Position);
 			Assert.AreEqual(2304, s14.GetSample(2).Position);
 			Assert.AreEqual(1152, s14.GetSample(2).FrameLength);
+			// A stray byte before a sync word is passed over.
+			BasicAudioStream junk = Index(Write("c.dts", Concat(DtsFrame(), new byte[] { 0x55 }, Repeat(DtsFrame(), 2))));
+			Assert.AreEqual(3, junk.SamplesCount);
+			Assert.AreEqual(1009, junk.GetSample(1).Position);
 		}
 
 		[Test]
@@ -273,6 +292,7 @@ namespace Tests
 			BasicAudioStream cut = Index(outFile);
 			Assert.AreEqual(5, cut.SamplesCount);
 			Assert.AreEqual(192000, cut.GetSample(0).Bitrate);
+			Assert.IsTrue(s.CanWritePaddingPaket(s.SamplesCount, PaddingDirection.Right));
 		}
 
 		[Test]

@@ -130,9 +130,11 @@ namespace Tests
 
 			MRUPathManager paths = new MRUPathManager();
 			paths.AddItem(dir);
+			paths.AddItem(dir);
 			ComboBox combo = new ComboBox();
 			paths.FillRecentList(combo);
 			Assert.AreEqual(dir + "\\", combo.Text);
+			Assert.AreEqual(1, combo.Items.Count);
 		}
 
 		[Test]
@@ -231,6 +233,11 @@ namespace Tests
 				stored[i] = cur.NewAspectRation;
 			}
 			Assert.AreEqual(new int[] { -1, 2, 3, 4 }, stored);
+			cur.NewAspectRation = 3;
+			CutParamControl again = new CutParamControl();
+			again.LoadData();
+			again.UnLoadData();
+			Assert.AreEqual(3, cur.NewAspectRation, "kept by a load and store");
 			cut.NewAspectRatioEnabled = false;
 			cut.UnLoadData();
 			Assert.AreEqual(-1, cur.NewAspectRation);
@@ -256,6 +263,26 @@ namespace Tests
 			bitrate.SelectedIndex = 0;
 			enc.UnLoadData();
 			Assert.AreEqual(0, cur.Encode_Bitrate);
+
+			// Choosing the encoder again reads its colour list: spaces around entries, or no known entry.
+			Configuration.data.ExternalToolProviderData.ConfigurationRow row = cur.ExternalTools.Configuration.FindByDisplayName(cur.UsedEncoder);
+			ComboBox encoder = Field<ComboBox>(enc, "comboEncoder");
+			object colours = row["SupportedEncodingColors"];
+			try
+			{
+				foreach (string list in new string[] { "YV12, RGB24", "I420" })
+				{
+					row.SupportedEncodingColors = list;
+					encoder.SelectedIndex = -1;
+					encoder.SelectedItem = cur.UsedEncoder;
+					Assert.AreEqual(list == "I420" ? 0 : 2, colour.Items.Count, list);
+				}
+				Assert.AreEqual(-1, colour.SelectedIndex);
+			}
+			finally
+			{
+				row["SupportedEncodingColors"] = colours;
+			}
 		}
 
 		[Test]

@@ -178,10 +178,28 @@ namespace Tests
 			Assert.AreEqual(-1, Mux("Mpeg2", video, Path.Combine(dir, "norate.mpg"), null, out log));
 			StringAssert.Contains("ERROR: ", log);
 
-			Configure(3, true, 1, "-r 10080 -V");
+			Configure(3, true, 1, "-V -r 10080");
 			Assert.AreEqual(0, Mux("Mpeg2", big, Path.Combine(dir, "split.mpg"), null, out log));
 			Assert.LessOrEqual(new FileInfo(Path.Combine(dir, "split_01.mpg")).Length, 1100000);
 			Assert.IsTrue(File.Exists(Path.Combine(dir, "split_02.mpg")));
+		}
+
+		/// <summary>Without the mplex program on the path the muxer throws: the run fails.</summary>
+		[Test]
+		public void MuxerThatCannotStartFails()
+		{
+			Configure(8, false, 2000, "");
+			string path = Environment.GetEnvironmentVariable("PATH"), log;
+			Environment.SetEnvironmentVariable("PATH", dir);
+			try
+			{
+				Assert.AreEqual(-1, Mux("Mpeg2", video, Path.Combine(dir, "nomplex.mpg"), null, out log));
+				StringAssert.Contains("ERROR: ", log);
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("PATH", path);
+			}
 		}
 
 		/// <summary>A named pipe as video keeps mplex waiting until the abort.</summary>

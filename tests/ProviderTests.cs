@@ -114,8 +114,9 @@ namespace Tests
 			string muxer = Path.Combine(Path.GetDirectoryName(typeof(ImagoMPGMuxerProvider.Connector).Assembly.Location), "ImagoMPEG-Muxer.exe");
 			Store(muxer, 1, true);
 
-			string output = Path.Combine(dir, "clip.vob");
+			string output = Path.Combine(dir, "muxed.vob");
 			Assert.AreEqual(0, new ImagoMPGMuxerProvider.Connector().Mux(MuxInfo("Mpeg2", video, output, audio)));
+			Assert.IsFalse(File.Exists(Path.Combine(dir, "clip.vob")), "the muxer's own output is renamed");
 			byte[] head = new byte[4];
 			using (FileStream s = File.OpenRead(output))
 				s.Read(head, 0, 4);
@@ -164,6 +165,8 @@ namespace Tests
 		{
 			Store(Path.Combine(dir, "missing.exe"), 0, true);
 			Assert.AreEqual(-1, new ImagoMPGMuxerProvider.Connector().Mux(MuxInfo("Mpeg2", "clip.m2v", Path.Combine(dir, "clip.mpg"))), "missing muxer");
+			Store("/bin/false", 0, true);
+			Assert.AreEqual(-1, new ImagoMPGMuxerProvider.Connector().Mux(MuxInfo("Mpeg2", "clip.m2v", Path.Combine(dir, "clip.mpg"))), "muxer fails");
 			Assert.AreEqual(-1, new ImagoMPGMuxerProvider.Connector().Mux(new DataSet()), "no MuxInfo");
 		}
 	}

@@ -134,7 +134,7 @@ namespace Zenrario.AVStreams
         {
             // An out-of-range reference is clamped toward the padding side. With any other
             // direction it stays unchanged.
-            if ( referencePaketNr < 0 || referencePaketNr > SamplesCount )
+            if ( referencePaketNr < 0 || referencePaketNr >= SamplesCount )
             {
                 if ( direction == PaddingDirection.Left )
                     referencePaketNr = 0;

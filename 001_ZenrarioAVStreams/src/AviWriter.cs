@@ -16,7 +16,7 @@ namespace Zenrario.AVStreams
         /// <summary>
         /// Handle from AVIFileOpen. It is reset to 0 after release.
         /// </summary>
-        int pfile;
+        IntPtr pfile;
 
         IntPtr pstream;
         int frame_count;
@@ -78,10 +78,10 @@ namespace Zenrario.AVStreams
         static extern void AVIFileInit();
 
         [DllImport("avifil32.dll")]
-        public static extern Int32 AVIFileOpen(ref Int32 ppfile, string szFile, int uMode, int pclsidHandler);
+        public static extern Int32 AVIFileOpen(ref IntPtr ppfile, string szFile, int uMode, int pclsidHandler);
 
         [DllImport("avifil32.dll")]
-        static extern Int32 AVIFileCreateStream(Int32 ptr_pfile,
+        static extern Int32 AVIFileCreateStream(IntPtr ptr_pfile,
                                                  out IntPtr ptr_ptr_avi,
                                                  ref AVISTREAMINFO ptr_streaminfo);
 
@@ -104,7 +104,7 @@ namespace Zenrario.AVStreams
         static extern Int32 AVIStreamRelease(IntPtr aviStream);
 
         [DllImport("avifil32.dll")]
-        static extern Int32 AVIFileRelease(Int32 pfile);
+        static extern Int32 AVIFileRelease(IntPtr pfile);
 
         [DllImport("avifil32.dll")]
         static extern void AVIFileExit();
@@ -145,7 +145,7 @@ namespace Zenrario.AVStreams
             if ( hr != 0 )
             {
                 AVIFileRelease(pfile);
-                pfile = 0;
+                pfile = IntPtr.Zero;
                 AVIFileExit();
                 throw new ZenrarioException("AVIFileCreateStream return {0}", hr);
             }

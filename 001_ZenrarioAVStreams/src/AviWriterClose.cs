@@ -14,10 +14,10 @@ namespace Zenrario.AVStreams
 				AVIStreamRelease(pstream);
 				pstream = IntPtr.Zero;
 			}
-			if ( pfile != 0 )
+			if ( pfile != IntPtr.Zero )
 			{
 				int hr = AVIFileRelease(pfile);
-				pfile = 0;
+				pfile = IntPtr.Zero;
 				AVIFileExit();
 				if ( hr != 0 )
 					throw new Zenrario.Common.ZenrarioException("AVIFileRelease returns {0}", hr);

@@ -113,7 +113,7 @@ namespace Zenrario.AVStreams
 		/// </summary>
 		protected virtual void SearchNextSyncWord()
 		{
-			ulong tmpULong=0;
+			uint tmpULong=0;
 			for (int i=0;i<4 && !InputBuffer.IsEOF(WorkingStream);i++)
 				tmpULong=(tmpULong<<8) | (byte)WorkingStream.ReadByte();
 			while (!InputBuffer.IsEOF(WorkingStream))  

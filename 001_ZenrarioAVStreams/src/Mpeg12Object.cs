@@ -57,7 +57,7 @@ namespace Zenrario.AVStreams
 			1.0695M.ToString("0.0000"),
 			1.095M.ToString("0.000"),
 			1.1575M.ToString("0.0000"),
-			1.2051M.ToString("0.0000"),
+			1.2015M.ToString("0.0000"),
 			"reserved"
 		};
 
@@ -68,7 +68,7 @@ namespace Zenrario.AVStreams
 			0.6735M, 0.7031M, 0.7615M, 0.8055M,
 			0.8437M, 0.8935M, 0.9157M, 0.9815M,
 			1.0255M, 1.0695M, 1.095M, 1.1575M,
-			1.2051M, -1M
+			1.2015M, -1M
 		};
 
 		/// <summary>
@@ -584,7 +584,7 @@ namespace Zenrario.AVStreams
             Picture retval = (Picture)pictureDecoderOrder[picNumber];
             // Unlike PictureDecoderOrder, this parses the picture from the file before returning
             // it.
-            retval.Parse(fbuf, true);
+            EnsureMpeg2Object(retval);
             
             return retval;
         }

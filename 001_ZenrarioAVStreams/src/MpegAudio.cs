@@ -83,24 +83,25 @@ namespace Zenrario.AVStreams
 					}
 					break;
 				}
-				// Versions 0 and 2 carry half the samples per frame, so the factors are halved.
+				// Versions 0 and 2 carry half the samples per frame in Layer III only, so its factor
+				// is halved.
 				case 0:
 				case 2:
 				{
 					if (Audioheader.Layer == 3) // Layer I
 					{
-						bla = (6m * Audioheader.Bitrate / Audioheader.Samplerate + (Audioheader.padding_bit ? 1 : 0)) * 4;
+						bla = (12m * Audioheader.Bitrate / Audioheader.Samplerate + (Audioheader.padding_bit ? 1 : 0)) * 4;
 					}
 					else // Layer II und III
 					{
-						bla = 72m * Audioheader.Bitrate / Audioheader.Samplerate + (Audioheader.padding_bit ? 1 : 0);
+						bla = (Audioheader.Layer == 2 ? 144m : 72m) * Audioheader.Bitrate / Audioheader.Samplerate + (Audioheader.padding_bit ? 1 : 0);
 					}
 					break;
 				}
 			}
-			// A zero length means unknown version or rate; length and time are then left
-			// untouched.
-			if (bla > 0)
+			// A zero length or bitrate means unknown version or rate; length and time are then
+			// left untouched.
+			if (bla > 0 && Audioheader.Bitrate > 0)
 			{
 				Audioheader.FrameLength = (int)bla;
 				// Bytes times 8 over bit/s, in ms: 576 bytes at 192000 bit/s give 24 ms.
@@ -148,46 +149,58 @@ namespace Zenrario.AVStreams
 			// Skips any leading data before the first frame, found by GetAudioType.
 			this.WorkingStream.Seek(offset, SeekOrigin.Current);
 
-			while (!this.InputBuffer.IsEOF(this.WorkingStream))
+			try
 			{
-				pi.PercentageComplete = 100m * this.WorkingStream.Position / this.WorkingStream.Length;
-
-				try
+				while (!this.InputBuffer.IsEOF(this.WorkingStream))
 				{
-					this.SearchNextSyncByte();
+					pi.PercentageComplete = 100m * this.WorkingStream.Position / this.WorkingStream.Length;
 
-					tempAudioheader = new MpegAudioType();
-
-					this.ReadAudioHeader(tempAudioheader);
-
-					if (this.IndexList.Count == 0)
+					try
 					{
-						tempAudioheader.absFrameTime = 0;
+						this.SearchNextSyncByte();
+
+						tempAudioheader = new MpegAudioType();
+
+						this.ReadAudioHeader(tempAudioheader);
+
+						// A header without a length is no frame: the search goes on after its sync byte.
+						if (tempAudioheader.FrameLength == 0)
+						{
+							this.WorkingStream.Seek(-3, SeekOrigin.Current);
+							continue;
+						}
+
+						if (this.IndexList.Count == 0)
+						{
+							tempAudioheader.absFrameTime = 0;
+						}
+						else
+						{
+							// Each frame starts where the previous one ends, so times add up from
+							// zero.
+							tempAudioheader.absFrameTime = this.IndexList[this.IndexList.Count - 1].absFrameTime + this.IndexList[this.IndexList.Count - 1].FrameTime;
+						}
+						this.IndexList.Add(tempAudioheader);
+
+						// Die letzen 4 Byte sind schon gelesen
+						this.WorkingStream.Seek(tempAudioheader.FrameLength - 4, SeekOrigin.Current);
 					}
-					else
+					catch (EndOfStreamException)
 					{
-						// Each frame starts where the previous one ends, so times add up from
-						// zero.
-						tempAudioheader.absFrameTime = this.IndexList[this.IndexList.Count - 1].absFrameTime + this.IndexList[this.IndexList.Count - 1].FrameTime;
 					}
-					this.IndexList.Add(tempAudioheader);
 
-					// Die letzen 4 Byte sind schon gelesen
-					this.WorkingStream.Seek(tempAudioheader.FrameLength - 4, SeekOrigin.Current);
-				}
-				catch (EndOfStreamException)
-				{
-				}
-
-				// Schauen ob Ende angefordert wurde
-				if (!BasicPacketStream.ManageLoop())
-				{
-					this.CloseSource();
-					return;
+					// Schauen ob Ende angefordert wurde
+					if (!BasicPacketStream.ManageLoop())
+					{
+						this.CloseSource();
+						return;
+					}
 				}
 			}
-
-			this.CloseSource();
+			finally
+			{
+				this.CloseSource();
+			}
 
 			base.CreateIndex(FileName, pi);
 		}
@@ -214,7 +227,7 @@ namespace Zenrario.AVStreams
 		private void CreatePaddingParameter(int referencePaketNr, PaddingDirection direction, out MpegAudioType mat, out string type, out string mode)
 		{
 			// Referenz normalisieren
-			if (referencePaketNr < 0 || referencePaketNr > this.SamplesCount)
+			if (referencePaketNr < 0 || referencePaketNr >= this.SamplesCount)
 			{
 				if (direction == PaddingDirection.Left)
 				{

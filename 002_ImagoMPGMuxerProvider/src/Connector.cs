@@ -22,9 +22,17 @@ namespace ImagoMPGMuxerProvider
 
 		public void	AbortAction()
 		{
-			if (mi_Process != null)
+			Process	pMuxer = mi_Process;
+			if (pMuxer != null)
 			{
-				mi_Process.Kill();
+				try
+				{
+					pMuxer.Kill();
+				}
+				catch (InvalidOperationException)
+				{
+					// the muxer has already exited
+				}
 			}
 		}
 
@@ -100,8 +108,15 @@ namespace ImagoMPGMuxerProvider
 				// Blocks until the muxer exits. AbortAction can end the wait only from another
 				// thread.
 				mi_Process.WaitForExit();
+				int			iExitCode = mi_Process.ExitCode;
 				// Cleared so AbortAction does not touch a process that has already exited.
+				Process		pMuxer = mi_Process;
 				mi_Process = null;
+				pMuxer.Close();
+				if (iExitCode != 0)
+				{
+					throw new ApplicationException(String.Format("ImagoMPG-Muxer returned {0}.", iExitCode));
+				}
 
 				string		sTempFilename;
 				// An empty folder means OutputMPG was a bare name, so it is resolved against the
@@ -114,9 +129,12 @@ namespace ImagoMPGMuxerProvider
 				{
 					sTempFilename = (string)diRow["OutputMPG"];
 				}
-				if (File.Exists(sTempFilename))
+				// The muxer names its output after the video; it is moved to OutputMPG.
+				string		sMuxerOutput = Path.Combine(Path.GetDirectoryName(sTempFilename), Path.GetFileNameWithoutExtension((string)diRow["VideoFile"]) + "." + sTempSuffix);
+				if (File.Exists(sMuxerOutput) && (sMuxerOutput != sTempFilename))
 				{
-					File.Move(sTempFilename, sTempFilename);
+					File.Delete(sTempFilename);
+					File.Move(sMuxerOutput, sTempFilename);
 				}
 				iError = 0;
 			}

@@ -67,6 +67,7 @@ namespace mplexProvider
 			}
 			catch( Exception ex )
 			{
+				mi_OutDlg = null;
 				// No message box when the row could not be read or the run is unattended.
 				if( ( row_mux != null ) && ( ! (bool) row_mux[ "Unattended" ] ) )
 					MessageBox.Show( mi_OwnerForm, ex.Message, "mplexProvider" );

@@ -108,13 +108,13 @@ namespace mplexProvider
 				String     ms_Ext  = Path.GetExtension( ms_OutFile );
 				// For example, "C:\v\out.mpg" becomes "C:\v\out_%02d.mpg", which the muxer gets as
 				// a name pattern. OnThreadFinished turns it into "_01" to find the first part.
-				ms_OutFile         = String.Format( "{0}\\{1}_%02d{2}", ms_Dir, ms_Name, ms_Ext );
+				ms_OutFile         = Path.Combine( ms_Dir, String.Format( "{0}_%02d{1}", ms_Name, ms_Ext ) );
 			}
 
 			// Each "-x value" adds letter x to the option string and its value to the argument
 			// list at the same position. A bare switch adds an empty argument, so "-b 46 -V" gives
 			// "bV" with {"46", ""}.
-			Regex	      r = new Regex( @"-(?<cmd>[a-zA-Z])\s*(?<argument>\S*)" );
+			Regex	      r = new Regex( @"-(?<cmd>[a-zA-Z])\s*(?<argument>(?!-)\S*)" );
 			foreach( Match m in r.Matches( Settings.AdditionalParameters ) )
 			{
 				sb_MuxSettings.Append( m.Groups[ "cmd" ].Value[0] );
@@ -143,14 +143,15 @@ namespace mplexProvider
 			String[]          as_MuxSettings = (String[]) list_Settings.ToArray( typeof( String ) );
 			Muxer.Mplex.CallbackPrintMessage = new Muxer.Mplex.delPrintMessage( OnPrintMplexMessage );
 			
-			// Exceptions from the muxer are discarded, so the result comes only from the error and
-			// abort flags.
+			// An exception from the muxer is printed as an error, so the result comes only from the
+			// error and abort flags.
 			try
 			{
 				mi_Mplex.Execute( sb_MuxSettings.ToString(), as_MuxSettings );
 			}
-			catch
+			catch( Exception ex )
 			{
+				OnPrintMplexMessage( Muxer.Mplex.ePrintType.Error, ex.Message );
 			}
 			
 			// An abort outranks an error, and an error outranks success.
@@ -269,6 +270,7 @@ namespace mplexProvider
 					System.Timers.Timer		aTimer = new System.Timers.Timer( 500 );
 					// Fires once, 500 ms after the window leaves the minimized state.
 					aTimer.AutoReset = false;
+					aTimer.SynchronizingObject = this;
 					aTimer.Elapsed += new System.Timers.ElapsedEventHandler(OnTimer);
 					aTimer.Start();
 				}

@@ -438,8 +438,8 @@ namespace Configuration
 			// A stored type missing from the list leaves the selection null.
 			if(comboD2v.SelectedItem==null) comboD2v.SelectedItem = "DGIndex V13";
 			comboD2v.Enabled = this.checkCreateD2VFile.Checked;
-			// The saved ratio is not shown again; every load starts from the first entry.
-			comboNewRatio.SelectedIndex=0;
+			// The stored ratio code is shown again; -1 shows the first entry.
+			comboNewRatio.SelectedIndex=Settings.CurrentSettings.NewAspectRation>1?Settings.CurrentSettings.NewAspectRation-1:0;
 		}
 
 		public void UnLoadData()

@@ -429,9 +429,10 @@ namespace Configuration
                     else
                     {
                         ArrayList tmp = new ArrayList();
-                        // Entries must match exactly, since the split does not trim spaces. The
-                        // offered order is always YV12 then RGB24, whatever order the list gives.
-                        tmp.AddRange(row.SupportedEncodingColors.Split(',')); 
+                        // Entries are matched without surrounding spaces. The offered order is
+                        // always YV12 then RGB24, whatever order the list gives.
+                        foreach (string color in row.SupportedEncodingColors.Split(','))
+                            tmp.Add(color.Trim());
 
                         if (tmp.Contains("YV12"))                            
                             colorEntries.Add("YV12");
@@ -441,9 +442,10 @@ namespace Configuration
 
                     foreach (string str in colorEntries) comboColorSpace.Items.Add(colorModes[str]);
 
-                    // A saved format this encoder does not offer falls back to the first entry.
+                    // A saved format this encoder does not offer falls back to the first entry, if
+                    // there is one.
                     int idx = colorEntries.IndexOf(Settings.CurrentSettings.TempAVIColorEncoding == ConversionType.YV12 ? "YV12" : "RGB24");
-                    if (idx < 0) idx = 0;
+                    if (idx < 0 && colorEntries.Count > 0) idx = 0;
 
                     comboColorSpace.SelectedIndex = idx;
                 }

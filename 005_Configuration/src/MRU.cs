@@ -202,6 +202,7 @@ namespace Configuration
 						AddItem((string)value[i]);
 					}
 				}
+				DrawMRUObjects();
 			}
 		}
 	}
@@ -221,7 +222,7 @@ namespace Configuration
 			while (index < ItemList.Count)
 			{
 				string tmpItem = (string) ItemList[index];
-				if (tmpItem.ToLower() == itemName.ToLower())
+				if (tmpItem.ToLower() == FindExistingSubPath(itemName).ToLower())
 				{
 					ItemList.RemoveAt(index); 
 					

@@ -1259,6 +1259,7 @@ namespace Configuration
                         Process proc = Process.Start(dst, args);
 
                         proc.WaitForExit();
+                        proc.Close();
                     }
                 }
                 catch (System.Exception excp)
