@@ -219,10 +219,12 @@ namespace Configuration
 		public override void AddItem(string itemName)
 		{
 			int index = 0;
+			// Compared as stored, so "C:\a" finds "C:\a\".
+			string existingPath = FindExistingSubPath(itemName).ToLower();
 			while (index < ItemList.Count)
 			{
 				string tmpItem = (string) ItemList[index];
-				if (tmpItem.ToLower() == FindExistingSubPath(itemName).ToLower())
+				if (tmpItem.ToLower() == existingPath)
 				{
 					ItemList.RemoveAt(index); 
 					
