@@ -18,7 +18,7 @@ all: $(AV) $(CONF) $(PROVIDERS) $(NATIVE) $(BIN)/Host.exe $(BIN)/Tests.exe
 # typed DataSets generated from the schemas in folder $(1), in namespace $(2)
 datasets = $(patsubst $(1)/%.xsd,$(OBJ)/$(2)/%.cs,$(wildcard $(1)/*.xsd))
 # compiled .resx of part $(1), named as ResourceManager(typeof(X)) in namespace $(2) asks for them
-resources = $(patsubst $(1)/src/%.resx,$(OBJ)/$(2).%.resources,$(wildcard $(1)/src/*.resx))
+resources = $(patsubst $(1)/%.resx,$(OBJ)/$(2).%.resources,$(wildcard $(1)/*.resx))
 embed = $(foreach r,$(1),-resource:$(r),$(notdir $(r)))
 
 define dataset_rule
@@ -27,44 +27,44 @@ $(OBJ)/$(2)/%.cs: $(1)/%.xsd
 	xsd $$< /dataset /language:CS /namespace:$(2) /outputdir:$$(dir $$@) >/dev/null
 endef
 define resource_rule
-$(OBJ)/$(2).%.resources: $(1)/src/%.resx
+$(OBJ)/$(2).%.resources: $(1)/%.resx
 	@mkdir -p $(OBJ)
 	resgen $$< $$@ >/dev/null
 endef
-$(eval $(call dataset_rule,005_Configuration/src/data,Configuration.data))
-$(eval $(call resource_rule,005_Configuration,Configuration))
-$(eval $(call dataset_rule,004_mplexProvider/src,mplexProvider))
-$(eval $(call resource_rule,004_mplexProvider,mplexProvider))
-$(eval $(call dataset_rule,002_ImagoMPGMuxerProvider/src,ImagoMPGMuxerProvider))
-$(eval $(call resource_rule,002_ImagoMPGMuxerProvider,ImagoMPGMuxerProvider))
-$(eval $(call dataset_rule,006_TMPGEncProvider/src,TMPGEncProvider))
-$(eval $(call resource_rule,006_TMPGEncProvider,TMPGEncProvider))
+$(eval $(call dataset_rule,Configuration/data,Configuration.data))
+$(eval $(call resource_rule,Configuration,Configuration))
+$(eval $(call dataset_rule,mplexProvider,mplexProvider))
+$(eval $(call resource_rule,mplexProvider,mplexProvider))
+$(eval $(call dataset_rule,ImagoMPGMuxerProvider,ImagoMPGMuxerProvider))
+$(eval $(call resource_rule,ImagoMPGMuxerProvider,ImagoMPGMuxerProvider))
+$(eval $(call dataset_rule,TMPGEncProvider,TMPGEncProvider))
+$(eval $(call resource_rule,TMPGEncProvider,TMPGEncProvider))
 
-$(AV): $(wildcard 001_ZenrarioAVStreams/src/*.cs 001_ZenrarioAVStreams/src/Silence/*)
+$(AV): $(wildcard ZenrarioAVStreams/*.cs ZenrarioAVStreams/Silence/*)
 	@mkdir -p $(BIN)/Silence
-	$(MCS) -target:library -out:$@ -r:System.Xml.dll 001_ZenrarioAVStreams/src/*.cs
-	cp 001_ZenrarioAVStreams/src/Silence/* $(BIN)/Silence/
+	$(MCS) -target:library -out:$@ -r:System.Xml.dll ZenrarioAVStreams/*.cs
+	cp ZenrarioAVStreams/Silence/* $(BIN)/Silence/
 
-CONF_RES = $(call resources,005_Configuration,Configuration)
-CONF_XML = $(wildcard 005_Configuration/src/data/*.xml)
-$(CONF): $(AV) $(wildcard 005_Configuration/src/*.cs) $(call datasets,005_Configuration/src/data,Configuration.data) $(CONF_RES) $(CONF_XML)
+CONF_RES = $(call resources,Configuration,Configuration)
+CONF_XML = $(wildcard Configuration/data/*.xml)
+$(CONF): $(AV) $(wildcard Configuration/*.cs) $(call datasets,Configuration/data,Configuration.data) $(CONF_RES) $(CONF_XML)
 	$(MCS) -target:library -out:$@ $(FORMS) -r:$(AV) $(filter %.cs,$^) $(call embed,$(CONF_RES)) \
 		$(foreach x,$(CONF_XML),-resource:$(x),Configuration.data.$(notdir $(x)))
 
-$(MUX)/Muxer.dll: 003_Muxer/src/Mplex.cs $(wildcard stubs/Multiplexor.cs)
+$(MUX)/Muxer.dll: Muxer/Mplex.cs $(wildcard stubs/Multiplexor.cs)
 	@mkdir -p $(MUX)
 	$(MCS) -target:library -unsafe -out:$@ $^
 
 # provider $(1) (part folder) named $(2), built into folder $(3) with extra references $(4)
 define provider_rule
-$(3)/$(2).dll: $(wildcard $(1)/src/*.cs) $(call datasets,$(1)/src,$(2)) $(call resources,$(1),$(2)) $(4)
+$(3)/$(2).dll: $(wildcard $(1)/*.cs) $(call datasets,$(1),$(2)) $(call resources,$(1),$(2)) $(4)
 	@mkdir -p $(3)
 	$(MCS) -target:library -out:$$@ $(FORMS) $(foreach r,$(4),-r:$(r)) $$(filter %.cs,$$^) $$(call embed,$(call resources,$(1),$(2)))
-	cp $(wildcard $(1)/src/*.configuration.xml) $(3)/
+	cp $(wildcard $(1)/*.configuration.xml) $(3)/
 endef
-$(eval $(call provider_rule,004_mplexProvider,mplexProvider,$(MUX),$(MUX)/Muxer.dll $(CONF)))
-$(eval $(call provider_rule,002_ImagoMPGMuxerProvider,ImagoMPGMuxerProvider,$(MUX),))
-$(eval $(call provider_rule,006_TMPGEncProvider,TMPGEncProvider,$(ENC),))
+$(eval $(call provider_rule,mplexProvider,mplexProvider,$(MUX),$(MUX)/Muxer.dll $(CONF)))
+$(eval $(call provider_rule,ImagoMPGMuxerProvider,ImagoMPGMuxerProvider,$(MUX),))
+$(eval $(call provider_rule,TMPGEncProvider,TMPGEncProvider,$(ENC),))
 
 $(MUX)/ImagoMPEG-Muxer.exe: stubs/ImagoMPEG-Muxer.cs
 	@mkdir -p $(MUX)
