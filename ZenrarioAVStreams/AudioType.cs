@@ -113,12 +113,12 @@ namespace Zenrario.AVStreams
                             using ( System.IO.MemoryStream ms = new System.IO.MemoryStream(inputBuffer) )
                             {
                                 System.IO.BinaryReader br = new System.IO.BinaryReader(ms);
-                                if ( br.ReadUInt32() != 0x46464952 )
+                                if ( br.ReadUInt32() != PCMAudio.ChunkID )
                                     break;
                                 br.BaseStream.Seek(8, System.IO.SeekOrigin.Begin);
-                                if ( br.ReadUInt32() != 0x45564157 )
+                                if ( br.ReadUInt32() != PCMAudio.Format )
                                     break;
-                                int pos = PCMAudio.FindChunk(0x20746d66, inputBuffer, readItems);
+                                int pos = PCMAudio.FindChunk(PCMAudio.Subchunk1ID, inputBuffer, readItems);
                                 if ( pos == -1 )
                                     break;
                                 br.BaseStream.Seek(pos, System.IO.SeekOrigin.Begin);
@@ -128,10 +128,10 @@ namespace Zenrario.AVStreams
                                 if ( chunkSize == 16 || chunkSize == 18 )
                                 {
                                     Int16 format = br.ReadInt16();
-                                    if ( format == 1 )
+                                    if ( format == PCMAudio.AudioFormat )
                                     {
                                         // Daten suchen
-                                        pos = PCMAudio.FindChunk(0x61746164, inputBuffer, readItems);
+                                        pos = PCMAudio.FindChunk(PCMAudio.Subchunk2ID, inputBuffer, readItems);
                                         if ( pos != -1 )
                                             xx = AudioMode.PCM;
                                     }
