@@ -41,7 +41,7 @@ namespace Zenrario.AVStreams
             // The header bytes read here start after the two sync bytes and the two CRC bytes, so
             // the frame begins 8 bytes before the current position.
             Audioheader.Position = WorkingStream.Position - 8;
-            Audioheader.crc1 = ((int)header[0] << 8) + (int)header[1];
+            Audioheader.crc1 = (header[0] << 8) + header[1];
             Audioheader.fscod = (byte)((header[2] & 0xc0) >> 6);
             Audioheader.frmsizecod = (byte)((header[2] & 0x3f));
             // Frame size in 16-bit words, looked up by frame size code first and sample rate code
@@ -57,21 +57,21 @@ namespace Zenrario.AVStreams
             Audioheader.acmod = (byte)(header[4] >> 5);
 
 
-            UInt16 acanalZeug;
+            UInt16 lfeBits;
             // Combines the last two header bytes so the optional mix level fields can be shifted
             // off, leaving the LFE flag in the top bit.
-            acanalZeug = (UInt16)(((UInt16)(UInt16)(header[4]) << 8) + (UInt16)(header[5]));
-            acanalZeug <<= 3;
+            lfeBits = (UInt16)((header[4] << 8) + header[5]);
+            lfeBits <<= 3;
 
             // The centre mix level field is present only when a centre channel exists, meaning an
             // odd acmod other than 1.
             if ( ( Audioheader.acmod & 1 ) != 0 &&  Audioheader.acmod != 1 )
-                acanalZeug <<= 2;
+                lfeBits <<= 2;
             if ( ( Audioheader.acmod & 4 ) != 0 ) 
-                acanalZeug <<= 2; // skip surround mix level 
+                lfeBits <<= 2; // skip surround mix level 
             if ( Audioheader.acmod == 2 ) 
-                acanalZeug <<= 2; // skip surround 
-            Audioheader.lfeon = (acanalZeug & 0x8000) != 0;
+                lfeBits <<= 2; // skip surround 
+            Audioheader.lfeon = (lfeBits & 0x8000) != 0;
         }
         public override void CreateIndex(string FileName, IProcessInformation pi)
         {

@@ -51,7 +51,7 @@ namespace Zenrario.AVStreams
         /// </summary>
         public static AudioMode GetAudioType(string FileName, out int startPos)
         {
-            AudioMode xx = AudioMode.Unkown;
+            AudioMode mode = AudioMode.Unkown;
 
             startPos = 0;
             try
@@ -70,7 +70,7 @@ namespace Zenrario.AVStreams
                     startPos = 0;
                     while ( startPos < readItems - 1 )
                     {
-                        UInt32 testPattern = (UInt32)(((UInt32)inputBuffer[startPos] << 8) + inputBuffer[startPos + 1]);
+                        UInt32 testPattern = (UInt32)((inputBuffer[startPos] << 8) + inputBuffer[startPos + 1]);
 
                         // Pruefe Dolby synhword
                         if ( testPattern == 0x0b77 )
@@ -83,7 +83,7 @@ namespace Zenrario.AVStreams
                             {
                                 if ( ( ( inputBuffer[startPos + needBufferSize] << 8 ) + inputBuffer[startPos + needBufferSize + 1] ) == 0x0b77 )
                                 {
-                                    xx = AudioMode.AC3;
+                                    mode = AudioMode.AC3;
                                     break;
                                 }
                             }
@@ -92,16 +92,16 @@ namespace Zenrario.AVStreams
                         // Pruefe Mpeg Header
                         if ( ( testPattern & 0xffe0 ) == 0xffe0 )
                         {
-                            MpegAudioType hr = new MpegAudioType();
+                            MpegAudioType header = new MpegAudioType();
                             // The header is parsed starting at the second byte of the pattern. A
                             // match counts only when a second frame sync sits one frame length
                             // further on.
-                            MpegAudio.ParseAudioHeader(inputBuffer, (int)(startPos + 1), hr);
-                            if ( hr.FrameLength > 0 && startPos + hr.FrameLength + 1 < readItems )
+                            MpegAudio.ParseAudioHeader(inputBuffer, startPos + 1, header);
+                            if ( header.FrameLength > 0 && startPos + header.FrameLength + 1 < readItems )
                             {
-                                if ( ( ( ( inputBuffer[startPos + hr.FrameLength] << 8 ) + inputBuffer[startPos + 1 + hr.FrameLength] ) & 0xffe0 ) == 0xffe0 )
+                                if ( ( ( ( inputBuffer[startPos + header.FrameLength] << 8 ) + inputBuffer[startPos + 1 + header.FrameLength] ) & 0xffe0 ) == 0xffe0 )
                                 {
-                                    xx = AudioMode.Mpeg;
+                                    mode = AudioMode.Mpeg;
                                     break;
                                 }
                             }
@@ -133,7 +133,7 @@ namespace Zenrario.AVStreams
                                         // Daten suchen
                                         pos = PCMAudio.FindChunk(PCMAudio.Subchunk2ID, inputBuffer, readItems);
                                         if ( pos != -1 )
-                                            xx = AudioMode.PCM;
+                                            mode = AudioMode.PCM;
                                     }
                                 }
                                 break;
@@ -143,10 +143,10 @@ namespace Zenrario.AVStreams
                         //Test for DTS 16bit header
                         if ( testPattern == 0x7ffe && startPos + 3 < readItems )
                         {
-                            UInt32 test2bytePattern = (UInt32)(((UInt32)inputBuffer[startPos + 2] << 8) + inputBuffer[startPos + 3]);
+                            UInt32 test2bytePattern = (UInt32)((inputBuffer[startPos + 2] << 8) + inputBuffer[startPos + 3]);
                             if ( test2bytePattern == 0x8001 )
                             {
-                                xx = AudioMode.DTS16;
+                                mode = AudioMode.DTS16;
                                 break;
                             }
                         }
@@ -159,7 +159,7 @@ namespace Zenrario.AVStreams
                             byte[] convert = Helper.FourteenToSixteen(inputBuffer, startPos, 3); //konvertiere 8 bytes(=7 14bit-worte)
                             if ( convert[0] == 0x7f && convert[1] == 0xfe && convert[2] == 0x80 && convert[3] == 0x1 )
                             {
-                                xx = AudioMode.DTS14;
+                                mode = AudioMode.DTS14;
                                 break;
                             }
                         }
@@ -170,9 +170,9 @@ namespace Zenrario.AVStreams
             }
             catch
             {
-                xx = AudioMode.Unkown;
+                mode = AudioMode.Unkown;
             }
-            return xx;
+            return mode;
         }
         /// <summary>
         /// Returns null for Unkown or any unlisted mode.

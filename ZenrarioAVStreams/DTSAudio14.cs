@@ -35,8 +35,8 @@ namespace Zenrario.AVStreams
 			WorkingStream.Read(tmp,0,6);
 			while (!InputBuffer.IsEOF(WorkingStream))  
 			{        
-				byte[] xxx=Zenrario.Common.Helper.FourteenToSixteen(tmp,0,3);                         //search syncword 
-				if (xxx[0]==0x7F && xxx[1]==0xFE && xxx[2]==0x80  && xxx[3]==0x01 )
+				byte[] unpacked=Zenrario.Common.Helper.FourteenToSixteen(tmp,0,3);                         //search syncword 
+				if (unpacked[0]==0x7F && unpacked[1]==0xFE && unpacked[2]==0x80  && unpacked[3]==0x01 )
 					return;
 				for (int i=0;i<5;i++)
 					tmp[i]=tmp[i+1];

@@ -246,8 +246,7 @@ namespace Zenrario.AVStreams
 			get
 			{
 				// bit_rate_value * 400 / 1000. For example, 15000 gives 6000 kbps.
-				decimal retval = (decimal)(this.bit_rate_value * 2)/5m;
-				return retval;
+				return (decimal)(this.bit_rate_value * 2)/5m;
 			}
 		}
 

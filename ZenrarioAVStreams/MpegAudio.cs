@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Zenrario.AVStreams;
 using Zenrario.Common;
 
 namespace Zenrario.AVStreams
@@ -51,7 +50,7 @@ namespace Zenrario.AVStreams
 		/// </summary>
 		public static void ParseAudioHeader(byte[] data, int offset, MpegAudioType Audioheader)
 		{
-			decimal bla = 0;
+			decimal frameLength = 0;
 
 			Audioheader.Version = (byte)((data[offset] & 24) >> 3);
 			Audioheader.Layer = (byte)((data[offset] & 6) >> 1);
@@ -73,13 +72,13 @@ namespace Zenrario.AVStreams
 					// Layer value 3 is Layer I, whose slots are 4 bytes each.
 					if (Audioheader.Layer == 3) // Layer I
 					{
-						bla = (12m * Audioheader.Bitrate / Audioheader.Samplerate + (Audioheader.padding_bit ? 1 : 0)) * 4;
+						frameLength = (12m * Audioheader.Bitrate / Audioheader.Samplerate + (Audioheader.padding_bit ? 1 : 0)) * 4;
 					}
 					else // Layer II und III
 					{
 						// Example: 192000 bit/s at 48000 Hz without padding gives 144*192000/48000
 						// = 576 bytes.
-						bla = 144m * Audioheader.Bitrate / Audioheader.Samplerate + (Audioheader.padding_bit ? 1 : 0);
+						frameLength = 144m * Audioheader.Bitrate / Audioheader.Samplerate + (Audioheader.padding_bit ? 1 : 0);
 					}
 					break;
 				}
@@ -90,20 +89,20 @@ namespace Zenrario.AVStreams
 				{
 					if (Audioheader.Layer == 3) // Layer I
 					{
-						bla = (12m * Audioheader.Bitrate / Audioheader.Samplerate + (Audioheader.padding_bit ? 1 : 0)) * 4;
+						frameLength = (12m * Audioheader.Bitrate / Audioheader.Samplerate + (Audioheader.padding_bit ? 1 : 0)) * 4;
 					}
 					else // Layer II und III
 					{
-						bla = (Audioheader.Layer == 2 ? 144m : 72m) * Audioheader.Bitrate / Audioheader.Samplerate + (Audioheader.padding_bit ? 1 : 0);
+						frameLength = (Audioheader.Layer == 2 ? 144m : 72m) * Audioheader.Bitrate / Audioheader.Samplerate + (Audioheader.padding_bit ? 1 : 0);
 					}
 					break;
 				}
 			}
 			// A zero length or bitrate means unknown version or rate; length and time are then
 			// left untouched.
-			if (bla > 0 && Audioheader.Bitrate > 0)
+			if (frameLength > 0 && Audioheader.Bitrate > 0)
 			{
-				Audioheader.FrameLength = (int)bla;
+				Audioheader.FrameLength = (int)frameLength;
 				// Bytes times 8 over bit/s, in ms: 576 bytes at 192000 bit/s give 24 ms.
 				Audioheader.FrameTime = (decimal)Audioheader.FrameLength * 1000 * 8 / Audioheader.Bitrate;
 			}

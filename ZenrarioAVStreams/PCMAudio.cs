@@ -117,18 +117,18 @@ namespace Zenrario.AVStreams
 			pi.ProgressDescription = "~SCANNING_AUDIO";
 
 			byte[] info = new byte[65536];
-			int infoLenght = 0;
+			int infoLength = 0;
 
 			using (FileStream fs = File.OpenRead(FileName))
 			{
-				infoLenght = fs.Read(info, 0, 65536);
+				infoLength = fs.Read(info, 0, 65536);
 			}
 
 			using (MemoryStream ms = new MemoryStream(info))
 			{
 				BinaryReader br = new BinaryReader(ms);
 
-				int pos = FindChunk(Subchunk1ID, info, infoLenght);
+				int pos = FindChunk(Subchunk1ID, info, infoLength);
 
 				// A -1 from FindChunk makes this seek throw.
 				br.BaseStream.Seek(pos, SeekOrigin.Begin);
@@ -145,7 +145,7 @@ namespace Zenrario.AVStreams
 				this.BlockAlign		= br.ReadUInt16();
 				this.BitsPerSample	= br.ReadUInt16();
 
-				pos = FindChunk(Subchunk2ID, info, infoLenght);
+				pos = FindChunk(Subchunk2ID, info, infoLength);
 
 				br.BaseStream.Seek(pos, SeekOrigin.Begin);
 
@@ -198,9 +198,7 @@ namespace Zenrario.AVStreams
 				index = this.SamplesCount - 1;
 
 			// Time in ms: at 48000 Hz, block 48000 lies 1000 ms after StartDelay.
-			AudioType tmp = new PCMAudioType(this.dataStartPosition + ((long)this.BlockAlign) * index, this.BlockAlign, this.StartDelay + 1000m * index / this.SampleRate, this.NumChannels, this.ByteRate, this.SampleRate);
-
-			return tmp;
+			return new PCMAudioType(this.dataStartPosition + ((long)this.BlockAlign) * index, this.BlockAlign, this.StartDelay + 1000m * index / this.SampleRate, this.NumChannels, this.ByteRate, this.SampleRate);
 		}
 		public override int GetLessOrSame(decimal Time)
 		{
