@@ -34,7 +34,7 @@ namespace Configuration
 
             // Maps a bitrate to a list position as bitrate / 500 - 1, clamped to 0..19. For
             // example, 2000 gives 3, and 0 or anything under 1000 gives 0.
-            int idx = ((int)(Settings.CurrentSettings.Encode_Bitrate / 500))-1;
+            int idx = Settings.CurrentSettings.Encode_Bitrate / 500 - 1;
             if (idx < 0)
                 idx = 0;
             if (idx > 19)

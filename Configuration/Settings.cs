@@ -39,15 +39,15 @@ namespace Configuration
         /// </summary>
         private data.SettingsData.ConfigurationValueRow GetValueRow(string name, string defaultValue)
         {
-            data.SettingsData.ConfigurationValueRow csx = data.ConfigurationValue.FindBykey(name);
-            if (csx == null)
+            data.SettingsData.ConfigurationValueRow row = data.ConfigurationValue.FindBykey(name);
+            if (row == null)
             {
-                csx = data.ConfigurationValue.NewConfigurationValueRow();
-                csx.key = name;
-                csx.value = defaultValue;
-                data.ConfigurationValue.AddConfigurationValueRow(csx);
+                row = data.ConfigurationValue.NewConfigurationValueRow();
+                row.key = name;
+                row.value = defaultValue;
+                data.ConfigurationValue.AddConfigurationValueRow(row);
             }
-            return csx;
+            return row;
         }
         /// <summary>
         /// Setter helper: the value is assigned only when it differs, so storing an unchanged value
@@ -55,12 +55,12 @@ namespace Configuration
         /// </summary>
         private void SetValueRow(string name, string Value)
         {
-            data.SettingsData.ConfigurationValueRow csx = data.ConfigurationValue.FindBykey(name);
-            if (csx == null)
+            data.SettingsData.ConfigurationValueRow row = data.ConfigurationValue.FindBykey(name);
+            if (row == null)
                 data.ConfigurationValue.AddConfigurationValueRow(name, Value);
             else
-                if (csx.value != Value)
-                csx.value = Value;
+                if (row.value != Value)
+                row.value = Value;
         }
         #endregion
         private Settings()
@@ -417,8 +417,7 @@ namespace Configuration
         {
             get
             {
-                data.ExternalToolProviderData.ConfigurationRow r = extTools.Configuration.FindByDisplayName(UsedEncoder);
-                return r;
+                return extTools.Configuration.FindByDisplayName(UsedEncoder);
             }
         }
 
@@ -426,8 +425,7 @@ namespace Configuration
         {
             get
             {
-                data.ExternalToolProviderData.ConfigurationRow r = extTools.Configuration.FindByDisplayName(UsedMuxer);
-                return r;
+                return extTools.Configuration.FindByDisplayName(UsedMuxer);
             }
         }
 
@@ -1232,8 +1230,8 @@ namespace Configuration
                         // an exception jumps past ClearPrivatePath.
                         ad.AppendPrivatePath(dir);
 
-                        Assembly ass = ad.Load(etpdr.Executive);
-                        object instance = ass.CreateInstance(etpdr.ClassName);
+                        Assembly assembly = ad.Load(etpdr.Executive);
+                        object instance = assembly.CreateInstance(etpdr.ClassName);
 
                         //Check for a WinForms ownership method
                         MethodInfo ownerMethod = null;
@@ -1244,7 +1242,7 @@ namespace Configuration
                         if (ownerMethod != null)
                             ownerMethod.Invoke(instance, new object[] { i_Owner });
                         else
-                            DisplayOldProviderError(i_Owner, ass, etpdr.Executive, etpdr.DisplayName);
+                            DisplayOldProviderError(i_Owner, assembly, etpdr.Executive, etpdr.DisplayName);
 
                         MethodInfo meth = instance.GetType().GetMethod(etpdr.ConfigMethod);
                         meth.Invoke(instance, new object[] { });
