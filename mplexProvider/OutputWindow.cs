@@ -103,12 +103,12 @@ namespace mplexProvider
 				sb_MuxSettings.Append( 'S' );
 				list_Settings.Add( Settings.FileSize.ToString() );
 				
-				String     ms_Dir  = Path.GetDirectoryName( ms_OutFile );
-				String     ms_Name = Path.GetFileNameWithoutExtension( ms_OutFile );
-				String     ms_Ext  = Path.GetExtension( ms_OutFile );
+				String     s_Dir  = Path.GetDirectoryName( ms_OutFile );
+				String     s_Name = Path.GetFileNameWithoutExtension( ms_OutFile );
+				String     s_Ext  = Path.GetExtension( ms_OutFile );
 				// For example, "C:\v\out.mpg" becomes "C:\v\out_%02d.mpg", which the muxer gets as
 				// a name pattern. OnThreadFinished turns it into "_01" to find the first part.
-				ms_OutFile         = Path.Combine( ms_Dir, String.Format( "{0}_%02d{1}", ms_Name, ms_Ext ) );
+				ms_OutFile         = Path.Combine( s_Dir, String.Format( "{0}_%02d{1}", s_Name, s_Ext ) );
 			}
 
 			// Each "-x value" adds letter x to the option string and its value to the argument
