@@ -1,4 +1,4 @@
-// The host's part of the program: one short command per job, in place of the main window.
+// The host's part of the program: a short command for each task, in place of the main window.
 using System;
 using System.Data;
 using System.IO;

@@ -1,4 +1,4 @@
-// AVI writer (job 8): frames written through AviWriter, the file read back chunk by chunk.
+// AVI writer: frames written through AviWriter, the file read back chunk by chunk.
 using System;
 using System.Collections.Generic;
 using System.IO;

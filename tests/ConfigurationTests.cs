@@ -55,7 +55,7 @@ namespace Tests
 		}
 
 		[Test]
-		public void Job09_SettingsSurviveRestartUntilRestoreDefaults()
+		public void SettingsSurviveRestartUntilRestoreDefaults()
 		{
 			Settings s = Fresh();
 			s.SecCutPreview = 7.5m;
@@ -110,7 +110,7 @@ namespace Tests
 		}
 
 		[Test]
-		public void Job10_RecentFilesMenuAndFolders()
+		public void RecentFilesMenuAndFolders()
 		{
 			string a = Touch("a.mpv"), opened = null;
 			MenuItem menu = new MenuItem("Recent");
@@ -186,7 +186,7 @@ namespace Tests
 		}
 
 		[Test]
-		public void Job11_SettingsControlsLoadEditAndStore()
+		public void SettingsControlsLoadEditAndStore()
 		{
 			string muxer = (string)cur.ExternalTools.Configuration.Select("ToolType='muxer'")[0]["DisplayName"];
 			cur.SDEaction = 2;
@@ -318,7 +318,7 @@ namespace Tests
 		}
 
 		[Test]
-		public void Job12_ProviderSettingsDialogOpens()
+		public void ProviderSettingsDialogOpens()
 		{
 			ArrayList seen = new ArrayList();
 			Timer timer = new Timer();
